@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.Xml;
+using UnityEngine;
+
+public class buff_save_load : MonoBehaviour 
+{
+    public void save(Dictionary<string, int> buff)
+    {
+        XmlDocument xDoc = new XmlDocument();
+
+        XmlNode root = xDoc.CreateElement("root"); //Создаем корневой элемент для XML файла
+        xDoc.AppendChild(root);//Добавляем корневой элемент в XML файл
+
+        foreach (KeyValuePair<string, int> pair in buff)//Перебираем данные
+        {
+            XmlElement levelXML = xDoc.CreateElement(pair.Key);
+            levelXML.SetAttribute("count", pair.Value.ToString());
+            root.AppendChild(levelXML);
+        }
+
+        XmlNode node = xDoc.CreateElement("Info");
+        XmlAttribute atrib = xDoc.CreateAttribute("Unity");
+        atrib.Value = Application.unityVersion;
+        node.Attributes.Append(atrib);
+        node.InnerText = "Company Name: " + Application.companyName + " :: Product Name: " + Application.productName;
+        root.AppendChild(node);
+
+        xDoc.Save(Application.persistentDataPath + "/BuffSave.sav");// Сохраняем XML файл
+    }
+
+    public Dictionary<string, int> load(Dictionary<string, int> buff)
+    {
+        int n = 1;
+        int count_l = 0;
+        try
+        {
+            Dictionary<string, int> level = new Dictionary<string, int>();
+            XmlTextReader reader = new XmlTextReader(Application.persistentDataPath + "/BuffSave.sav");
+            reader.XmlResolver = null;
+            while (reader.Read())
+            {
+                if (reader.IsStartElement("money"))
+                {
+                    int.TryParse(reader.GetAttribute("count"), out count_l);
+                    level.Add("money", count_l);
+                }
+
+                while (reader.IsStartElement("buff_" + n.ToString()))
+                {
+                    int.TryParse(reader.GetAttribute("count"), out count_l);
+                    level.Add("buff_" + n.ToString(), count_l);
+                    n++;
+                }
+            }
+            buff = level;
+            reader.Close();
+        }
+        catch (System.Exception)
+        {
+            Debug.Log("Ошибка чтения файла!");
+        }
+        return buff;
+    }
+}

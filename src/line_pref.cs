@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class line_pref : MonoBehaviour {
+  void OnBecameInvisible() {
+  }
+}
