@@ -17,10 +17,10 @@ public class logo_main : MonoBehaviour {
     StartCoroutine(anim_logo());
 
     if (!PlayerPrefs.HasKey("color_main")) {
-      PlayerPrefs.SetFloat("color_main", 0f);
+      PlayerPrefs.SetInt("color_main", 0);
     }
     if (!PlayerPrefs.HasKey("color_bg")) {
-      PlayerPrefs.SetFloat("color_bg", 1f);
+      PlayerPrefs.SetInt("color_bg", 1);
     }
 
   }

@@ -196,10 +196,10 @@ namespace UnityEngine
     public bool loop { get; set; } = true;
     public float duration { get; set; } = 5;
     bool playing;
-    float started;
+    float play_time;
 
-    public bool isStopped => !playing || (!loop && Time.time - started >= duration);
-    public void Play() { if (isStopped) started = Time.time; playing = true; }
+    public bool isStopped => !playing || (!loop && Time.time - play_time >= duration);
+    public void Play() { if (isStopped) play_time = Time.time; playing = true; }
     public void Stop() => playing = false;
     internal override void awake() { if (playOnAwake) Play(); }
   }
