@@ -179,7 +179,7 @@ public static class scenes {
     actor actor_scr = actor_go.AddComponent<actor>();
     actor_go.AddComponent<save_load>();
     GameObject anim = make("actor_anim", actor_go.transform);
-    anim.AddComponent<Animation>();
+    anim.AddComponent<Animation>().Play("stay");
     anim.AddComponent<actor_anim>();
     actor_scr.lineRen = pen;
     actor_scr.lineRenAndroid = touch_pen;
@@ -376,7 +376,7 @@ public static class scenes {
     button("join_vk", ui.transform, social_scr.join_vk);
     button("join_fb", ui.transform, social_scr.join_fb);
     button("join_tw", ui.transform, social_scr.join_tw, "Join Us!");
-    button("share", ui.transform, make("share", ui.transform).AddComponent<share>().share_);
+    button("share_butt", ui.transform, make("share", ui.transform).AddComponent<share>().share_);
 
     GameObject runner = make("runner", 0, 0);
     runner.tag = "Player";

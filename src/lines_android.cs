@@ -35,6 +35,7 @@ public class lines_android : MonoBehaviour {
 
   //* -------------------------------------------------
   void FixedUpdate () {
+    if (Input.touches.Length > 0) touch = Input.touches[0];
     mousePos = cam.ScreenToWorldPoint(touch.position); mousePos.z = 1f;
     dist = Vector2.Distance(mousePos, mousePosOld);
 

@@ -47,6 +47,13 @@ namespace UnityEngine
     }
 
     internal static void end_frame() => released.Clear();
+
+    internal static void reset()
+    {
+      held.Clear();
+      released.Clear();
+      touches = new Touch[0];
+    }
   }
 
   public static class Debug
