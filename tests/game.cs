@@ -12,9 +12,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public static class game {
+  static string data_folder;
+
   public static void fresh() {
     Loop.reset();
-    Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+    if (data_folder != null) Directory.Delete(data_folder, true);
+    Application.persistentDataPath = data_folder = Directory.CreateTempSubdirectory("game").FullName;
     Advertisement.result = ShowResult.Finished;
     scenes.touch_screen = false;
     scenes.setup();

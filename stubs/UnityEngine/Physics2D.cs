@@ -85,7 +85,6 @@ namespace UnityEngine
   public struct RaycastHit2D
   {
     public Vector2 point { get; internal set; }
-    public Collider2D collider { get; internal set; }
     internal float distance;
   }
 
@@ -126,7 +125,7 @@ namespace UnityEngine
           near = MathF.Max(near, MathF.Min(t1, t2));
           far = MathF.Min(far, MathF.Max(t1, t2));
         }
-        if (!miss && near <= far) hits.Add(new RaycastHit2D { point = origin + dir * near, collider = box, distance = near });
+        if (!miss && near <= far) hits.Add(new RaycastHit2D { point = origin + dir * near, distance = near });
       }
       return hits.OrderBy(h => h.distance).ToArray();
     }
