@@ -92,6 +92,15 @@ public static class scenes {
     return box;
   }
 
+  /// <summary>The camera, sound and particles that a pen object draws with.</summary>
+  static ParticleSystem pen_parts(GameObject pen) {
+    pen.AddComponent<Camera>();
+    sound(pen);
+    ParticleSystem particle = make("pen_particle", pen.transform).AddComponent<ParticleSystem>();
+    particle.playOnAwake = false;
+    return particle;
+  }
+
   static GameObject pickup(string name, float x) {
     GameObject go = make(name, x, 1);
     go.AddComponent<SpriteRenderer>();
@@ -147,14 +156,8 @@ public static class scenes {
     GameObject touch_pen = make("lines_android", cam.transform, touch_screen);
     lines mouse_lines = pen.AddComponent<lines>();
     lines_android touch_lines = touch_pen.AddComponent<lines_android>();
-    foreach (GameObject go in new[] { pen, touch_pen }) {
-      go.AddComponent<Camera>();
-      sound(go);
-      ParticleSystem particle = make("pen_particle", go.transform).AddComponent<ParticleSystem>();
-      particle.playOnAwake = false;
-      mouse_lines.particle = mouse_lines.particle ?? particle;
-      touch_lines.particle = particle;
-    }
+    mouse_lines.particle = pen_parts(pen);
+    touch_lines.particle = pen_parts(touch_pen);
     mouse_lines.ink_bar = touch_lines.ink_bar = ink_bar;
     mouse_lines.what_is_coll = touch_lines.what_is_coll = 1 << ground_layer;
 
