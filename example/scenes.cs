@@ -342,6 +342,8 @@ public static class scenes {
     menu.sfx_butt = button("sfx", settings.transform, menu.on_sfx_butt_down, "Sounds");
     menu.slider_music = make("slider_music", settings.transform).AddComponent<Slider>();
     menu.slider_sfx = make("slider_sfx", settings.transform).AddComponent<Slider>();
+    menu.slider_music.onValueChanged.AddListener(value => menu.loud());
+    menu.slider_sfx.onValueChanged.AddListener(value => menu.loud());
     menu.sound_on = new Sprite();
     menu.sound_off = new Sprite();
     menu.fader = fader(ui.transform);

@@ -71,20 +71,27 @@ public class jobs_tests {
     main_menu menu_scr = get<main_menu>("main_menu");
     click("settings");
     click("music");
-    menu_scr.loud();
     scenes.mixer.GetFloat("music_volume", out float muted);
     Assert.Equal(-80, muted);
     Assert.False(menu_scr.slider_music.interactable);
     Assert.Same(menu_scr.sound_off, get<Image>("music").sprite);
     click("music");
-    menu_scr.loud();
     scenes.mixer.GetFloat("music_volume", out float on);
     Assert.Equal(-5.01f, on, 2);
     Assert.Same(menu_scr.sound_on, get<Image>("music").sprite);
-    menu_scr.save_set();
+    menu_scr.slider_sfx.value = 12;
+    scenes.mixer.GetFloat("sfx_volume", out float sfx);
+    Assert.Equal(3.33f, sfx, 2);
+    click("back");
+    scenes.mixer.SetFloat("music_volume", 0);
+    scenes.mixer.SetFloat("sfx_volume", 0);
     SceneManager.LoadScene("main_menu");
     run(0.1f);
     Assert.Equal(-15, get<main_menu>("main_menu").slider_music.value, 2);
+    scenes.mixer.GetFloat("music_volume", out float music_restored);
+    scenes.mixer.GetFloat("sfx_volume", out float sfx_restored);
+    Assert.Equal(-5.01f, music_restored, 2);
+    Assert.Equal(3.33f, sfx_restored, 2);
   }
 
   [Fact]

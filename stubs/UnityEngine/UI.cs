@@ -1,17 +1,25 @@
 // Stand-in for the Unity engine's UI, not the engine: the controls keep the state the scripts
-// set, and a host clicks a Button by invoking its onClick.
+// set, a host clicks a Button by invoking its onClick, and a Slider calls its onValueChanged.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.Events
 {
   public delegate void UnityAction();
+  public delegate void UnityAction<T0>(T0 arg0);
 
   public class UnityEvent
   {
     readonly List<UnityAction> listeners = new List<UnityAction>();
     public void AddListener(UnityAction call) => listeners.Add(call);
     public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+  }
+
+  public class UnityEvent<T0>
+  {
+    readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+    public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+    public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
   }
 }
 
@@ -63,6 +71,15 @@ namespace UnityEngine.UI
 
   public class Slider : Selectable
   {
-    public float value { get; set; }
+    float current;
+    public class SliderEvent : UnityEvent<float> { }
+    public SliderEvent onValueChanged { get; } = new SliderEvent();
+
+    /// <summary>Setting a new value calls the value-changed listeners, as a script's set does in the engine.</summary>
+    public float value
+    {
+      get => current;
+      set { if (current == value) return; current = value; onValueChanged.Invoke(value); }
+    }
   }
 }
