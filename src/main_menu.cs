@@ -61,6 +61,7 @@ public class main_menu : MonoBehaviour {
       slider_sfx.value = ( Mathf.Exp(PlayerPrefs.GetFloat("sfx")/24f + 3.69f) - 40f ) * 2f;
     }
 
+    color_2 = PlayerPrefs.GetInt("color_bg");
     change_color_main(PlayerPrefs.GetInt("color_main"));
     change_color_bg(PlayerPrefs.GetInt("color_bg"));
 
@@ -162,6 +163,7 @@ public class main_menu : MonoBehaviour {
   //* -------------------------------------------------
   public void delete_data() {
     File.Delete(Application.persistentDataPath + "/SaveData.sav");
+    add_save();
     PlayerPrefs.SetInt("death_count", 0);
   }
 

@@ -106,15 +106,28 @@ public class jobs_tests {
     Assert.Equal((Color)menu_scr.color_presets[3], scenes.materials[4].color);
     Assert.Equal(2, PlayerPrefs.GetInt("color_main"));
     Assert.Equal(3, PlayerPrefs.GetInt("color_bg"));
+    click("color_main_0");
+    SceneManager.LoadScene("main_menu");
+    run(0.1f);
+    Assert.Equal((Color)menu_scr.color_presets[0], scenes.materials[0].color);
+    Assert.Equal((Color)menu_scr.color_presets[3], scenes.materials[4].color);
+    Assert.Equal(3, PlayerPrefs.GetInt("color_bg"));
   }
 
   [Fact]
   public void delete_data_removes_the_records_and_the_death_count() {
     menu();
+    save_levels("true,0,0,0", "true,3,40,300", "true,2,50,200");
     PlayerPrefs.SetInt("death_count", 4);
     click("settings");
     click("delete");
-    Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "SaveData.sav")));
+    click("back");
+    click("start");
+    run(0.1f);
+    Assert.DoesNotContain("level_1", file("SaveData.sav"));
+    Assert.Contains("level_0", file("SaveData.sav"));
+    Assert.True(get<Button>("level_1").interactable);
+    Assert.False(get<Button>("level_2").interactable);
     Assert.Equal(0, PlayerPrefs.GetInt("death_count", -1));
   }
 
