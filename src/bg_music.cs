@@ -30,8 +30,7 @@ public class bg_music : MonoBehaviour
             if (player_id != 0)
             {
                 player_id = 0;
-                StopCoroutine(change_music(menu_clip));
-                StopCoroutine(change_music(game_clip));
+                StopAllCoroutines();
                 StartCoroutine(change_music(menu_clip));
             }
         }
@@ -40,8 +39,7 @@ public class bg_music : MonoBehaviour
             if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "main_menu" && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "logo" && player_id != 1)
             {
                 player_id = 1;
-                StopCoroutine(change_music(menu_clip));
-                StopCoroutine(change_music(game_clip));
+                StopAllCoroutines();
                 StartCoroutine(change_music(game_clip));
             }
         }

@@ -35,7 +35,7 @@ public class buff_save_load : MonoBehaviour
         try
         {
             Dictionary<string, int> level = new Dictionary<string, int>();
-            XmlTextReader reader = new XmlTextReader(Application.persistentDataPath + "/BuffSave.sav");
+            using XmlTextReader reader = new XmlTextReader(Application.persistentDataPath + "/BuffSave.sav");
             reader.XmlResolver = null;
             while (reader.Read())
             {
@@ -58,6 +58,7 @@ public class buff_save_load : MonoBehaviour
         catch (System.Exception)
         {
             Debug.Log("Ошибка чтения файла!");
+            buff = new Dictionary<string, int> { { "money", 0 }, { "buff_1", 0 }, { "buff_2", 0 }, { "buff_3", 0 }, { "buff_4", 0 }, { "buff_5", 0 } };
         }
         return buff;
     }

@@ -262,7 +262,7 @@ public class end_lvl : MonoBehaviour {
 		while (_time_tmp < _time){
 			yield return new WaitForSeconds (timer_b);
 			_time_tmp += _time / 20;
-			_time_tmp = _time;
+			_time_tmp = Mathf.Min (_time_tmp, _time);
 			time_sound.Play ();
 			// Milliseconds / 10 gives hundredths, so 75.43 s shows as 1:15:43.
 			time_text.GetComponent<Text> ().text = string.Format ("{0:d}:{1:d2}:{2:d2}",
@@ -302,7 +302,7 @@ public class end_lvl : MonoBehaviour {
 		while (score_text_tmp < score){
 			yield return new WaitForSeconds (timer_b);
 			score_text_tmp += score / 20;
-			score_text_tmp = score;
+			score_text_tmp = Mathf.Min (score_text_tmp, score);
 			time_sound.Play();
 			score_result.text = Mathf.FloorToInt(score_text_tmp).ToString();
 		}

@@ -20,6 +20,8 @@ public class gun : MonoBehaviour {
 
 	private Transform body_;
 
+	private Vector3 velocity_;
+
 	private AudioSource shoot_sound;
 
 	// Use this for initialization
@@ -33,7 +35,6 @@ public class gun : MonoBehaviour {
 		timer += Time.deltaTime;
 		if (inside == true)
 		{
-			Vector3 velocity_ = Vector3.zero;
 			body_.up = Vector3.SmoothDamp (body_.up, new Vector3(actor.transform.position.x - body_.transform.position.x, actor.transform.position.y - body_.transform.position.y, 0), ref velocity_, rotate_speed);
 
 			RaycastHit2D[] hit = Physics2D.RaycastAll(body_.position, body_.up , 100f, what_is);

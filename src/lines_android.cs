@@ -78,7 +78,7 @@ public class lines_android : MonoBehaviour {
       RaycastHit2D[] hit = Physics2D.LinecastAll(new Vector2(mousePosOld.x, mousePosOld.y),
       new Vector2(mousePos.x, mousePos.y), what_is_coll);
       if (hit.Length > 0) {
-        Vector2 hitPoint = ((Vector2)hit[0].point).normalized * (hit[0].point.magnitude - 0.1f);
+        Vector2 hitPoint = hit[0].point - ((Vector2)(mousePos - mousePosOld)).normalized * 0.1f;
         mousePos = new Vector3(hitPoint.x, hitPoint.y, 1f);
       }
 

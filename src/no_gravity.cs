@@ -5,30 +5,30 @@ public class no_gravity : MonoBehaviour {
 
 	public float gravity_scale;
 
-	Dictionary<string,float> grav_scale;
+	Dictionary<Collider2D,float> grav_scale;
 
 	// Use this for initialization
 	void Start () {
-		grav_scale = new Dictionary<string,float>();
+		grav_scale = new Dictionary<Collider2D,float>();
 	}
 	
 	void OnTriggerEnter2D (Collider2D coll) {
 		if (coll.GetComponent<Rigidbody2D>() != null)
 		{
-			if (grav_scale.ContainsKey(coll.name) == false)
-			{grav_scale[coll.name] = coll.attachedRigidbody.gravityScale;}
+			if (grav_scale.ContainsKey(coll) == false)
+			{grav_scale[coll] = coll.attachedRigidbody.gravityScale;}
 			
 			coll.attachedRigidbody.gravityScale = gravity_scale;
 		}
 	}
 
 	void OnTriggerExit2D (Collider2D coll) {
-		if (grav_scale.ContainsKey(coll.name) == true)
+		if (grav_scale.ContainsKey(coll) == true)
 		{
-			coll.attachedRigidbody.gravityScale = grav_scale[coll.name];
-			grav_scale.Remove(coll.name);
+			coll.attachedRigidbody.gravityScale = grav_scale[coll];
+			grav_scale.Remove(coll);
 		}
-		else{
+		else if (coll.GetComponent<Rigidbody2D>() != null){
 			coll.attachedRigidbody.gravityScale = 1f;
 		}
 	}

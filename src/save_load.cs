@@ -46,7 +46,7 @@ public class save_load : MonoBehaviour {
 		{
 			List <List <string>> temp = new List <List <string>> ();
 
-			XmlTextReader reader = new XmlTextReader(Application.persistentDataPath + "/SaveData.sav");
+			using XmlTextReader reader = new XmlTextReader(Application.persistentDataPath + "/SaveData.sav");
 			reader.XmlResolver = null;
 
 			while (reader.Read())
@@ -77,7 +77,8 @@ public class save_load : MonoBehaviour {
 		}
 		catch (System.Exception e)
 		{
-			Debug.Log ("Ошибка чтения файла!" );
+			Debug.Log ("Ошибка чтения файла! " + e.Message);
+			levels = new List<string>[] { new List<string> { "true", "0", "0", "0" } };
 		}
 
 		

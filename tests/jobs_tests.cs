@@ -171,6 +171,13 @@ public class jobs_tests {
     Assert.Equal("2", second.no_lvl.text);
     Assert.Equal("900", second.score_text.text);
     Assert.Same(scenes.blank, second.stars[2].sprite);
+    File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData.sav"), "<root><level_0 complete=");
+    SceneManager.LoadScene("main_menu");
+    run(0.1f);
+    click("records");
+    run(0.1f);
+    Assert.Equal(40, get<RectTransform>("content").sizeDelta.y);
+    Assert.Null(find("1"));
   }
 
   [Fact]
@@ -210,6 +217,12 @@ public class jobs_tests {
     click("close");
     Assert.Contains("<money count=\"70\" />", file("BuffSave.sav"));
     Assert.Contains("<buff_1 count=\"1\" />", file("BuffSave.sav"));
+    File.Delete(Path.Combine(Application.persistentDataPath, "BuffSave.sav"));
+    SceneManager.LoadScene("level_select");
+    run(0.1f);
+    click("shop_open");
+    run(0.1f);
+    Assert.Equal("0", get<shop>("shop").count[0].text);
   }
 
   [Fact]

@@ -32,7 +32,7 @@ public class rules_tests {
   }
 
   [Fact]
-  public void save_files_read_back_as_written_and_a_missing_file_keeps_the_callers_value() {
+  public void save_files_read_back_as_written_and_a_missing_file_reads_as_a_first_run() {
     fresh();
     var levels = new save_load();
     levels.save(new[] { new List<string> { "true", "0", "0", "0" }, new List<string> { "false", "2", "12.5", "90" } });
@@ -44,11 +44,9 @@ public class rules_tests {
     Assert.Equal(3, read["buff_3"]);
     File.Delete(Path.Combine(Application.persistentDataPath, "SaveData.sav"));
     File.Delete(Path.Combine(Application.persistentDataPath, "BuffSave.sav"));
-    var kept_levels = new List<string>[0];
-    var kept_buffs = new Dictionary<string, int>();
     string log = output(() => {
-      Assert.Same(kept_levels, levels.load(kept_levels));
-      Assert.Same(kept_buffs, buffs.load(kept_buffs));
+      Assert.Equal(new[] { "true", "0", "0", "0" }, Assert.Single(levels.load(null)));
+      Assert.Equal(0, buffs.load(new Dictionary<string, int>())["buff_5"]);
     });
     Assert.Equal(2, log.Split("Ошибка чтения файла!").Length - 1);
   }

@@ -79,6 +79,7 @@ namespace UnityEngine
     public static float Exp(float f) => MathF.Exp(f);
     public static float Log(float f) => MathF.Log(f);
     public static int FloorToInt(float f) => (int)MathF.Floor(f);
+    public static float Min(float a, float b) => a < b ? a : b;
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 
     /// <summary>The critically damped spring: the value closes on the target in about smoothTime.</summary>
