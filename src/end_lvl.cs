@@ -266,9 +266,9 @@ public class end_lvl : MonoBehaviour {
 			time_sound.Play ();
 			// Milliseconds / 10 gives hundredths, so 75.43 s shows as 1:15:43.
 			time_text.GetComponent<Text> ().text = string.Format ("{0:d}:{1:d2}:{2:d2}",
-				TimeSpan.FromSeconds ((double)_time_tmp).Minutes,
-				TimeSpan.FromSeconds ((double)_time_tmp).Seconds,
-				TimeSpan.FromSeconds ((double)_time_tmp).Milliseconds / 10);
+				TimeSpan.FromSeconds (_time_tmp).Minutes,
+				TimeSpan.FromSeconds (_time_tmp).Seconds,
+				TimeSpan.FromSeconds (_time_tmp).Milliseconds / 10);
 		}
 		yield return new WaitForSeconds (timer_a);
 
@@ -277,9 +277,9 @@ public class end_lvl : MonoBehaviour {
 		if (_time > _time_old && _time_old > 1) {
 			old_time_.SetActive (true);
 			record_time_text.text = string.Format ("{0:d}:{1:d2}:{2:d2}",
-				TimeSpan.FromSeconds ((double)_time_old).Minutes,
-				TimeSpan.FromSeconds ((double)_time_old).Seconds,
-				TimeSpan.FromSeconds ((double)_time_old).Milliseconds / 10);
+				TimeSpan.FromSeconds (_time_old).Minutes,
+				TimeSpan.FromSeconds (_time_old).Seconds,
+				TimeSpan.FromSeconds (_time_old).Milliseconds / 10);
 			
 		} else {
 			new_record.transform.localScale = new Vector3 (2f, 2f, 1f);
@@ -420,8 +420,8 @@ public class end_lvl : MonoBehaviour {
 
 		// Live timer with tenths of a second: 75.43 s shows as 1:15:4.
 		real_time.text = string.Format ("{0:d}:{1:d2}:{2:d1}",
-			TimeSpan.FromSeconds ((double)_time).Minutes,
-			TimeSpan.FromSeconds ((double) _time).Seconds,
-			TimeSpan.FromSeconds ((double)_time).Milliseconds / 100);
+			TimeSpan.FromSeconds (_time).Minutes,
+			TimeSpan.FromSeconds (_time).Seconds,
+			TimeSpan.FromSeconds (_time).Milliseconds / 100);
 	}
 }
