@@ -13,9 +13,9 @@ public class buff_save_load : MonoBehaviour
 
         foreach (KeyValuePair<string, int> pair in buff)//Перебираем данные
         {
-            XmlElement levelXML = xDoc.CreateElement(pair.Key);
-            levelXML.SetAttribute("count", pair.Value.ToString());
-            root.AppendChild(levelXML);
+            XmlElement buffXML = xDoc.CreateElement(pair.Key);
+            buffXML.SetAttribute("count", pair.Value.ToString());
+            root.AppendChild(buffXML);
         }
 
         XmlNode node = xDoc.CreateElement("Info");
@@ -31,28 +31,28 @@ public class buff_save_load : MonoBehaviour
     public Dictionary<string, int> load(Dictionary<string, int> buff)
     {
         int n = 1;
-        int count_l = 0;
+        int count = 0;
         try
         {
-            Dictionary<string, int> level = new Dictionary<string, int>();
+            Dictionary<string, int> buffs = new Dictionary<string, int>();
             using XmlTextReader reader = new XmlTextReader(Application.persistentDataPath + "/BuffSave.sav");
             reader.XmlResolver = null;
             while (reader.Read())
             {
                 if (reader.IsStartElement("money"))
                 {
-                    int.TryParse(reader.GetAttribute("count"), out count_l);
-                    level.Add("money", count_l);
+                    int.TryParse(reader.GetAttribute("count"), out count);
+                    buffs.Add("money", count);
                 }
 
                 while (reader.IsStartElement("buff_" + n.ToString()))
                 {
-                    int.TryParse(reader.GetAttribute("count"), out count_l);
-                    level.Add("buff_" + n.ToString(), count_l);
+                    int.TryParse(reader.GetAttribute("count"), out count);
+                    buffs.Add("buff_" + n.ToString(), count);
                     n++;
                 }
             }
-            buff = level;
+            buff = buffs;
             reader.Close();
         }
         catch (System.Exception)

@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class buff_start : MonoBehaviour {
-	GameObject actor_scr;
+	GameObject actor_go;
 	end_lvl end_scr;
 	lines lines_scr;
 	lines_android lines_android_scr;
@@ -26,8 +26,8 @@ public class buff_start : MonoBehaviour {
 	public List<GameObject> buffs;
 	// Use this for initialization
 	void Start () {
-		actor_scr = GameObject.Find ("actor");
-		actor_scr.GetComponent <actor> ().force_main = 0;
+		actor_go = GameObject.Find ("actor");
+		actor_go.GetComponent <actor> ().force_main = 0;
 		end_scr = GameObject.Find ("end_of_lvl").GetComponent <end_lvl> ();
 		// Whichever of lines or lines_android exists has drawing blocked, and go_ repeats this
 		// check to unblock the same one.
@@ -74,7 +74,7 @@ public class buff_start : MonoBehaviour {
 	public void go_()
 	{
 		this.gameObject.SetActive (false);
-		actor_scr.GetComponent <actor> ().force_main = 80f;
+		actor_go.GetComponent <actor> ().force_main = 80f;
 		end_scr.timer_active = true;
 		if (GameObject.Find ("lines") != null)
 		{
@@ -105,8 +105,8 @@ public class buff_start : MonoBehaviour {
 		{
 			// Removing the acceleration and relative-velocity caps, then clearing both thorn and
 			// death_zone objects, makes the actor unstoppable.
-			actor_scr.GetComponent <actor> ().max_axel = Mathf.Infinity;
-			actor_scr.GetComponent <actor> ().max_rel_vel = Mathf.Infinity;
+			actor_go.GetComponent <actor> ().max_axel = Mathf.Infinity;
+			actor_go.GetComponent <actor> ().max_rel_vel = Mathf.Infinity;
 			try {
 				GameObject[] thorn_gos = GameObject.FindGameObjectsWithTag ("thorn");
 				foreach (GameObject go in thorn_gos) {
@@ -115,8 +115,8 @@ public class buff_start : MonoBehaviour {
 			} catch (NullReferenceException) {
 			}
 			try {
-				GameObject[] thorn_gos = GameObject.FindGameObjectsWithTag ("death_zone");
-				foreach (GameObject go in thorn_gos) {
+				GameObject[] death_zone_gos = GameObject.FindGameObjectsWithTag ("death_zone");
+				foreach (GameObject go in death_zone_gos) {
 					go.SetActive (false);
 				}
 			} catch (NullReferenceException) {

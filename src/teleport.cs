@@ -19,7 +19,7 @@ public class teleport : MonoBehaviour {
 		if (coll.GetComponent<Rigidbody2D>() != null)
 		{
 			StartCoroutine (teleport_body(coll));
-			StartCoroutine (teleport_body_(coll));
+			StartCoroutine (slow_body(coll));
 		}
 	}
 
@@ -34,7 +34,7 @@ public class teleport : MonoBehaviour {
 		Time.timeScale = 1;
 	}
 	
-	IEnumerator teleport_body_ (Collider2D coll)
+	IEnumerator slow_body (Collider2D coll)
 	{
 		Vector2 speed_tmp = coll.attachedRigidbody.velocity;
 
